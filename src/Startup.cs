@@ -102,7 +102,7 @@ public class Startup : MonoBehaviour
 
     void FadeToClear()
     {
-        if (mainText.color.a <= 0.05f)
+        if (FadeOverlay.color.a <= 0.05f)
         {
             fadeDone = true;
             FadeOverlay.color = Color.clear;

@@ -125,4 +125,22 @@ public class DemoTests
         Player.Frame(0.02f);
         Assert.True(Player.quit);
     }
+
+    [Fact]
+    public void OverlayFadesFromBlackToClearDuringStart()
+    {
+        var demo = Scene.Build();
+        Player.Frame(0);
+        Assert.Equal(Color.black, demo.FadeOverlay.color);
+        for (float alpha = 1; alpha > 0.05f; alpha = demo.FadeOverlay.color.a)
+        {
+            Player.Frame(0.05f);
+            Assert.True(demo.FadeOverlay.color.a < alpha);
+        }
+        while (demo.GetComponent<AudioSource>().time < 20)
+        {
+            Player.Frame(0.05f);
+            Assert.Equal(Color.clear, demo.FadeOverlay.color);
+        }
+    }
 }
