@@ -65,7 +65,7 @@ public class Startup : MonoBehaviour
             FadeToClear();
         float currentTime = song.time;
         // Advances at most one state per frame, and the bound keeps it from going past END.
-        if (currentDemoState + 1 < timings.Length && currentTime >= timings[(int)currentDemoState + 1])
+        if (currentDemoState + 1 < timings.Length && currentTime >= timings[currentDemoState + 1])
         {
             currentDemoState++;
             Effects();
@@ -112,7 +112,7 @@ public class Startup : MonoBehaviour
         {
             // Each frame moves a fixed share of the remaining distance toward clear, so the fade
             // slows as it nears clear.
-            FadeOverlay.color = UnityEngine.Color.Lerp(FadeOverlay.color, Color.clear, fadespeed * Time.deltaTime);
+            FadeOverlay.color = Color.Lerp(FadeOverlay.color, Color.clear, fadespeed * Time.deltaTime);
         }
     }
 
