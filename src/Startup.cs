@@ -76,8 +76,8 @@ public class Startup : MonoBehaviour
     {
         // Text sprites are indexed from JALRENIX1 (state 4), so state 4 shows sprite 0 and state 20
         // shows sprite 16. The texts folder needs at least 17 sprites.
-        if (currentDemoState >= 4 && currentDemoState <= 20)
-            mainText.sprite = _sprites[currentDemoState - 4];
+        if (currentDemoState >= (int)demoStates.JALRENIX1 && currentDemoState <= (int)demoStates.DUB)
+            mainText.sprite = _sprites[currentDemoState - (int)demoStates.JALRENIX1];
 
         switch (currentDemoState)
         {
